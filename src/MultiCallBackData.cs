@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class MultiCallBackData {
+	public System.Action complete;
+	public int maxCount;
+	public int count;
+
+	public MultiCallBackData(){
+	}
+}

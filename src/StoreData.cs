@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class StoreData {
+	public StoreType type;
+
+	public bool isBought;
+}

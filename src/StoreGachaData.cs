@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class StoreGachaData : GachaData {
+	public StoreType storeType;
+}
