@@ -296,7 +296,7 @@ public class SoundMaker : MonoBehaviour
     /// <summary>
     /// SEを鳴らす
     /// </summary>
-    public void PlaySE(SeAudioData audioData, float volume, float pitch, bool timePitch, float timePitchRate = 1f, bool killOld = false)
+    public void PlaySE(SeAudioData audioData, float volume, float pitch = 1f, bool timePitch = false, float timePitchRate = 1f, bool killOld = false)
     {
         //ミュート中は鳴らさない
         if(_isMute)

@@ -1,0 +1,35 @@
+/// <summary>
+/// ガチャマシーンのID（セーブデータのキー。値を変えないこと）
+/// </summary>
+public enum GachaID {
+    PLAYER_1_X,
+    PLAYER_2,
+    PLAYER_3,
+    PLAYER_4,
+    PLAYER_5,
+    PLAYER_6,
+    PLAYER_7,
+    PLAYER_8,
+    PLAYER_9,
+    PLAYER_10,
+    PLAYER_11,
+    PLAYER_12,
+    PLAYER_13,
+    PLAYER_14,
+    PLAYER_15,
+    PLAYER_16,
+    PLAYER_17,
+    STORE_BIGCOIN,
+    ITEM_LINE,
+    ITEM_BEAM,
+    ITEM_DOUBLE,
+    ITEM_WIDE,
+    ITEM_SIDE,
+    ITEM_HOMING,
+    ITEM_MINE,
+    ITEM_ROCKET,
+    ITEM_MISSILE,
+    ITEM_STASIS,
+    ITEM_ABB,
+    ITEM_SUPPORT
+}

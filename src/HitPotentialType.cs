@@ -1,0 +1,3 @@
+public enum HitPotentialType {
+	NONE, UP, DOWN, RIGHT, LEFT
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// NEWバッジの種類
+/// </summary>
+public enum NewBachType {
+    NONE
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// PowerMakerが吐き出すオブジェクトの種類
+/// </summary>
+public enum ObjectType {
+    COIN,
+    ITEM
+}
