@@ -33,9 +33,9 @@ public class CityMaker : MonoBehaviour {
 	public void Init () {
 		_main = MainController.Instance;
 
-		_groupList.Add(CreateGroup(BuilType.HOUSE, 3, 2, new Vector3(4f, 4f, 4f), 40f));
-		_groupList.Add(CreateGroup(BuilType.BUILDING, 2, 2, new Vector3(6f, 10f, 6f), 50f));
-		_groupList.Add(CreateGroup(BuilType.TOWER, 1, 1, new Vector3(8f, 20f, 8f), 60f));
+		_groupList.Add(CreateGroup(BuilType.HOUSE, 3, 2, new Vector3(4f, 3f, 4f), 40f));
+		_groupList.Add(CreateGroup(BuilType.BUILDING, 2, 2, new Vector3(5f, 8f, 5f), 50f));
+		_groupList.Add(CreateGroup(BuilType.TOWER, 1, 1, new Vector3(6f, 14f, 6f), 60f));
 
 		Reset();
 	}

@@ -137,8 +137,7 @@ public class GachaController : MonoBehaviour {
     public virtual void Close() {
 
         KillSeq();
-        _hitObj.HitActionEnable = false;
-        _hitObj.ForceSetRect( HIDE_RECT );
+        Hide();
 
         _seqGacha = DOTween.Sequence()
             .OnComplete( () => {
@@ -154,9 +153,15 @@ public class GachaController : MonoBehaviour {
     public void Die() {
 
         KillSeq();
+        Hide();
+        this.gameObject.SetActive( false );
+    }
+
+    // 当たり判定を届かない所へ（前回の接触方向も消す）
+    protected void Hide() {
         _hitObj.HitActionEnable = false;
         _hitObj.ForceSetRect( HIDE_RECT );
-        this.gameObject.SetActive( false );
+        _hitObj.HitPotential = HitPotentialType.NONE;
     }
 
     protected void KillSeq() {

@@ -129,11 +129,13 @@ public class MainController : MonoBehaviour
 		Light.Init();
 		HitTest.Init();
 		Buy.Init(loadData);
+		MainCamera.Init();
+		ItemManager.Init();
+		PowerMaker.Init();
 		PlayerMaker.Init(loadData);
 		CityMaker.Init();
 		Bullet.Init();
 		EnemyMaker.Init();
-		MainCamera.Init();
 		yardLine.Init();
 		Pursuer.Init();
 		InGameUI.Init(loadData);
@@ -151,6 +153,7 @@ public class MainController : MonoBehaviour
 		// タイトルが終わったら操作できる
 		OutGame.InitRun(loadData, () => {
 			_isPlay = true;
+			Guid.Reset();
 		});
 	}
 
@@ -265,6 +268,7 @@ public class MainController : MonoBehaviour
 		PlayerMaker.Reset();
 		MainCamera.Reset();
 		yardLine.Reset();
+		CityMaker.Reset();
 		Guid.Reset();
 		Pursuer.Reset();
 		Light.Reset();

@@ -1,7 +1,6 @@
 // Stand-in for the device parts of the engine: UnityEngine.iOS.ReplayKit (screen recording),
 // Handheld (activity indicator) and AndroidJavaObject/AndroidJavaClass (Java calls, here a sound
 // pool). They record their state and print what they were asked.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.iOS
