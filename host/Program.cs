@@ -114,7 +114,8 @@ public static class Program
 	static IEnumerable<string> Texts()
 	{
 		foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>()) {
-			if (t.enabled && !string.IsNullOrEmpty(t.text)) yield return Path(t.transform) + ": " + t.text.Replace("\n", " / ");
+			// A fully faded text (alpha 0) is not on screen.
+			if (t.enabled && t.color.a > 0 && !string.IsNullOrEmpty(t.text)) yield return Path(t.transform) + ": " + t.text.Replace("\n", " / ");
 		}
 		foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType<TextMesh>()) {
 			if (!string.IsNullOrEmpty(t.text)) yield return Path(t.transform) + ": " + t.text.Replace("\n", " / ");
@@ -124,9 +125,17 @@ public static class Program
 	static void Show()
 	{
 		foreach (string s in Texts().OrderBy(s => s)) Console.WriteLine("text " + s);
+		// The guide pointer's move (UP, UP_DOWN, RIGHT) is what its image shows.
+		foreach (GuidPointController g in UnityEngine.Object.FindObjectsOfType<GuidPointController>()) {
+			Console.WriteLine("guide " + typeof(GuidPointController).GetField("_moveType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(g));
+		}
 		Vector3 c = MainController.Instance.PlayerPos;
-		Print("player", UnityEngine.Object.FindObjectsOfType<PlayerController>(), c);
+		foreach (PlayerController pl in UnityEngine.Object.FindObjectsOfType<PlayerController>()) {
+			Vector3 p = pl.transform.position;
+			Console.WriteLine($"player {pl.Data.name}{(pl == MainController.Instance.CurPlayer ? " (current)" : "")} x={p.x:0.#} z={p.z:0.#}");
+		}
 		Print("enemy", UnityEngine.Object.FindObjectsOfType<EnemyController>(), c);
+		Print("bullet", UnityEngine.Object.FindObjectsOfType<BulletController>(), c);
 		Print("machine", UnityEngine.Object.FindObjectsOfType<GachaController>(), c);
 		Print("prize", UnityEngine.Object.FindObjectsOfType<RewardObject>(), c);
 	}
@@ -135,7 +144,7 @@ public static class Program
 	{
 		foreach (Component o in list) {
 			Vector3 p = o.transform.position;
-			if (Vector3.Distance(p, c) < 80) Console.WriteLine($"{kind} {o.name} x={p.x:0.#} z={p.z:0.#}");
+			if (Vector3.Distance(p, c) < 150) Console.WriteLine($"{kind} {o.name} x={p.x:0.#} z={p.z:0.#}");
 		}
 	}
 

@@ -216,7 +216,7 @@ public class EnemyMaker : MonoBehaviour {
 				liveCount++;
 			}
 		}
-		if (liveCount >= newEnemyData.displayCountLimit) {
+		if (liveCount >= 999) {
 			return;
 		}
 

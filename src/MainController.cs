@@ -164,6 +164,7 @@ public class MainController : MonoBehaviour
 
 	void Update()
 	{
+		Vector3 oldPos = _isPlay ? PlayerPos : Vector3.zero;
 		Input.OrgUpdate();
 		if (!_isPlay) {
 			_timeScale = 0;
@@ -173,8 +174,9 @@ public class MainController : MonoBehaviour
 		// プレイヤーが動いている間だけ時間が進む
 		_timeScale = Input.MoveRate;
 
+		// 入力を止めている間（ストアやダイアログ）は切り替えない
 		bool isPause = !Input.IsTouching;
-		if (isPause != _isPause) {
+		if (isPause != _isPause && Input.InputPermit) {
 			_isPause = isPause;
 			MainCamera.PauseMove(isPause);
 			if (isPause) {
@@ -189,6 +191,10 @@ public class MainController : MonoBehaviour
 		// 障害物との当たり判定
 		foreach (HitObject obj in HitTest.AttentionList) {
 			HitTest.SetPlayerFixPos(CurPlayer, obj);
+		}
+		// 障害物や地面の端で動けなければ時間も止まる
+		if (PlayerPos == oldPos) {
+			_timeScale = 0;
 		}
 	}
 
@@ -241,6 +247,7 @@ public class MainController : MonoBehaviour
 		if (!IsTraining) {
 			Ranking.ReportScore(Score.Score);
 		}
+		SaveManager.SaveAll();
 		OutGame.StartRun();
 	}
 

@@ -48,8 +48,8 @@ public class PowerMaker : MonoBehaviour {
         }
 
         // 飛び出して、着地したらプレイヤーに吸い込まれる
-        obj.transform.DOMove( landPos, 0.15f ).SetEase( Ease.OutCubic ).OnComplete( () => {
-            obj.transform.DOMove( _main.PlayerPos, 0.15f ).SetEase( Ease.InCubic ).OnComplete( () => {
+        obj.transform.DOMove( landPos, 0.1f ).SetEase( Ease.OutCubic ).OnComplete( () => {
+            obj.transform.DOMove( _main.PlayerPos, 0.1f ).SetEase( Ease.InCubic ).OnComplete( () => {
                 Destroy( obj );
                 Get( type, itemType, rate );
             } );
