@@ -216,7 +216,7 @@ public class EnemyMaker : MonoBehaviour {
 				liveCount++;
 			}
 		}
-		if (liveCount >= 999) {
+		if (liveCount >= newEnemyData.displayCountLimit) {
 			return;
 		}
 

@@ -83,6 +83,7 @@ public class RunTests
 		TextMesh line = run.Main.yardLine.transform.Find("Text1").GetComponent<TextMesh>();
 		Assert.Equal("START", line.text);
 		Assert.False(run.Main.IsBegin);
+		Assert.NotEmpty(Object.FindObjectsOfType<RewardObject>());
 
 		Start(run);
 		for (int i = 0; i < 120; i++) {
@@ -90,7 +91,8 @@ public class RunTests
 		}
 		Assert.Contains("WAVE 1", _words);
 		Assert.Equal("10", line.text);
-		Assert.Equal(0, run.Main.Score.Score);
+		// The bonus and theater prizes go when the run begins.
+		Assert.Empty(Object.FindObjectsOfType<RewardObject>());
 		Assert.NotEmpty(run.Main.LiveEnemies);
 		Assert.All(run.Main.LiveEnemies, e => Assert.True(Vector3.Distance(e.transform.position, run.Main.PlayerPos) < 100));
 
@@ -117,14 +119,19 @@ public class RunTests
 	}
 
 	[Fact]
-	public void WavesLastTheirDurationAndLevelsTheirWaveCountThenTheLastLevelRepeats()
+	public void GroupsComeAtTheWaveIntervalWavesLastTheirDurationAndLevelsTheirWaveCount()
 	{
 		GameRun run = Begin(1);
 		Start(run);
 		var waves = new List<(int wave, int level, float time)>();
+		var spawns = new List<float>();
 		while (run.Main.EnemyMaker.CurWaveCount < 24) {
 			int count = run.Main.EnemyMaker.CurWaveCount;
+			var live = new HashSet<EnemyController>(run.Main.LiveEnemies);
 			Sideways(run);
+			if (run.Main.EnemyMaker.CurLevel == 0 && run.Main.LiveEnemies.Any(e => !live.Contains(e))) {
+				spawns.Add(_gameTime);
+			}
 			if (run.Main.EnemyMaker.CurWaveCount != count) {
 				waves.Add((run.Main.EnemyMaker.CurWaveCount, run.Main.EnemyMaker.CurLevel, _gameTime));
 			}
@@ -139,6 +146,12 @@ public class RunTests
 				Assert.Equal(waves[i - 1].level < 2 ? 12f : 14f, waves[i].time - waves[i - 1].time, 0.1f);
 			}
 		}
+		// The first level's groups come 0.1 s after the start, then every 2.5 s.
+		Assert.Equal(0.1f, spawns[0], 0.05f);
+		for (int i = 1; i < spawns.Count; i++) {
+			Assert.Equal(2.5f, spawns[i] - spawns[i - 1], 0.05f);
+		}
+		Assert.Equal(10, spawns.Count);
 	}
 
 	[Fact]
