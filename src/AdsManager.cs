@@ -35,7 +35,10 @@ public class AdsManager : MonoBehaviour
 			return;
 		}
 
+		//広告の間は環境音を止める
+		_main.SoundMaker.SwitchNoiseMute(true);
 		AdNetwork.Show((bool watched) => {
+			_main.SoundMaker.SwitchNoiseMute(false);
 			if (!watched) {
 				cancel();
 				return;

@@ -56,7 +56,7 @@ public class AnalyticsData : MonoBehaviour
 
 	private void Update()
 	{
-		if (_main == null || !_main.IsPlay || _main.IsTraining) {
+		if (!_main.IsPlay || _main.IsTraining) {
 			return;
 		}
 		//最高ウェーブを記録

@@ -55,7 +55,7 @@ public class BreakObject : MonoBehaviour {
 		_setting.limitLeft = setting.limitLeft;
 
 		_stayTime = 0f;
-		_defMaterial = _renderers.Length > 0 ? _renderers[0].sharedMaterial : null;
+		_defMaterial = _renderers[0].sharedMaterial;
 	}
 
 	public void OrgUpdate () {

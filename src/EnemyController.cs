@@ -46,11 +46,8 @@ public class EnemyController : ChaseTarget {
 		_main = MainController.Instance;
 		_maker = maker;
 
-		//当たり判定のあるところが壊せる体
-		_breakObject = GetComponentInChildren<BreakObject>();
-		if (_breakObject == null) {
-			_breakObject = gameObject.AddComponent<BreakObject>();
-		}
+		//当たり判定のある根元が壊せる体
+		_breakObject = gameObject.AddComponent<BreakObject>();
 		_breakObject.tag = "COLLIDER_ENEMY";
 		_breakObject.SetParams(this, null);
 		_collider = _breakObject.GetComponent<BoxCollider>();

@@ -244,9 +244,7 @@ public class MainController : MonoBehaviour
 		MainCamera.GameOver(1);
 		Guid.GameOver();
 		Score.GameOver();
-		if (!IsTraining) {
-			Ranking.ReportScore(Score.Score);
-		}
+		Ranking.ReportScore(Score.Score);
 		SaveManager.SaveAll();
 		OutGame.StartRun();
 	}

@@ -2,5 +2,4 @@
 /// NEWバッジの種類
 /// </summary>
 public enum NewBachType {
-    NONE
 }

@@ -47,9 +47,6 @@ public class ParticleManager : MonoBehaviour {
 
 	//親の下に出す（親と一緒に動く）
 	public ParticleController PlayLocal (ParticleData data, Vector3 localPos, Material material, bool unscaled, Transform parent) {
-		if (data == null) {
-			return null;
-		}
 		ParticleController particle = Take(data, material, unscaled, parent);
 		particle.transform.localPosition = localPos;
 		particle.transform.localRotation = Quaternion.identity;

@@ -6,35 +6,20 @@ namespace UnityEngine
 {
 	public sealed partial class Camera : Behaviour
 	{
-		public float fieldOfView { get; set; } = 60f;
 
-		public static Camera main
-		{
-			get
-			{
-				foreach (GameObject go in EngineLoop.Objects)
-					if (!go._destroyed && go.tag == "MainCamera" && go.activeInHierarchy)
-					{
-						Camera c = go.GetComponent<Camera>();
-						if (c != null && c.enabled) return c;
-					}
-				return null;
-			}
-		}
 	}
 
 	public partial class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
-		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 	}
 
 	public partial class BoxCollider : Collider
 	{
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
-		public override Bounds bounds
+		public Bounds bounds
 		{
 			get
 			{
@@ -51,38 +36,17 @@ namespace UnityEngine
 	public partial class Renderer : Component
 	{
 		Material[] _materials = new Material[0];
-		[NonSerialized] HashSet<Material> _own = new HashSet<Material>();
 		[NonSerialized] MaterialPropertyBlock _block;
-		public bool enabled { get; set; } = true;
 
 		public Material sharedMaterial
 		{
 			get => _materials.Length > 0 ? _materials[0] : null;
 			set { if (_materials.Length == 0) _materials = new Material[1]; _materials[0] = value; }
 		}
-		public Material material
-		{
-			get => _materials.Length > 0 ? Own(0) : null;
-			set { sharedMaterial = value; _own.Add(value); }
-		}
-		public Material[] materials
-		{
-			get { for (int i = 0; i < _materials.Length; i++) Own(i); return (Material[])_materials.Clone(); }
-			set { _materials = (Material[])value.Clone(); _own.UnionWith(value); }
-		}
-		// Like the engine, the first read of material(s) gives this renderer its own copy.
-		Material Own(int i)
-		{
-			Material m = _materials[i];
-			if (m != null && !_own.Contains(m)) { _materials[i] = m = new Material(m) { name = m.name + " (Instance)" }; _own.Add(m); }
-			return m;
-		}
 		public void SetPropertyBlock(MaterialPropertyBlock properties) => _block = properties?.Copy();
-		public void GetPropertyBlock(MaterialPropertyBlock dest) => dest.CopyFrom(_block);
 	}
 
 	public partial class MeshRenderer : Renderer { }
-	public partial class SkinnedMeshRenderer : Renderer { }
 
 	public sealed partial class SpriteRenderer : Renderer
 	{
@@ -114,20 +78,14 @@ namespace UnityEngine
 		}
 
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 		public void SetColor(string name, Color value) => _props[name] = value;
 		public Color GetColor(string name) => _props.TryGetValue(name, out object v) && v is Color c ? c : default;
-		public void SetTexture(string name, Texture value) => _props[name] = value;
-		public Texture GetTexture(string name) => _props.TryGetValue(name, out object v) ? v as Texture : null;
 	}
 
 	public sealed partial class MaterialPropertyBlock
 	{
 		readonly Dictionary<string, object> _props = new Dictionary<string, object>();
-		public bool isEmpty => _props.Count == 0;
-		public void Clear() => _props.Clear();
 		public void SetColor(string name, Color value) => _props[name] = value;
-		public Color GetColor(string name) => _props.TryGetValue(name, out object v) && v is Color c ? c : default;
 		internal MaterialPropertyBlock Copy() { var b = new MaterialPropertyBlock(); b.CopyFrom(this); return b; }
 		internal void CopyFrom(MaterialPropertyBlock o)
 		{
@@ -159,7 +117,6 @@ namespace UnityEngine
 	public sealed partial class TextAsset : Object
 	{
 		public byte[] bytes { get; }
-		public string text => System.Text.Encoding.UTF8.GetString(bytes);
 		public TextAsset(byte[] bytes) { this.bytes = bytes; }
 	}
 
@@ -168,9 +125,6 @@ namespace UnityEngine
 	public sealed partial class TextMesh : Component
 	{
 		public string text { get; set; } = "";
-		public Color color { get; set; } = Color.white;
-		public Font font { get; set; }
-		public int fontSize { get; set; }
 	}
 
 	public sealed partial class AudioClip : Object
@@ -186,7 +140,7 @@ namespace UnityEngine
 
 	public sealed partial class AudioSource : Behaviour
 	{
-		[NonSerialized] bool _playing, _paused;
+		[NonSerialized] bool _playing;
 		[NonSerialized] float _time, _oneShot;
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
@@ -194,19 +148,15 @@ namespace UnityEngine
 		public bool loop { get; set; }
 		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
-		public bool isPlaying => _playing || _oneShot > 0;
-		public float time { get => _time; set => _time = Math.Max(0, value); }
 
 		public void Play()
 		{
 			if (clip == null) return;
 			if (!isActiveAndEnabled) { Debug.LogWarning("Can not play a disabled audio source"); return; }
 			_playing = true;
-			_paused = false;
 			_time = 0;
 		}
-		public void Stop() { _playing = _paused = false; _time = _oneShot = 0; }
-		public void Pause() { if (_playing) { _playing = false; _paused = true; } }
+		public void Stop() { _playing = false; _time = _oneShot = 0; }
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
 		{
 			if (clip != null && isActiveAndEnabled && pitch != 0) _oneShot = Math.Max(_oneShot, clip.length / Math.Abs(pitch));
@@ -224,10 +174,4 @@ namespace UnityEngine
 
 	public sealed partial class Canvas : Behaviour { }
 
-	public sealed partial class CanvasGroup : Behaviour
-	{
-		public float alpha { get; set; } = 1f;
-		public bool interactable { get; set; } = true;
-		public bool blocksRaycasts { get; set; } = true;
-	}
 }

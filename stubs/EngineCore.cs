@@ -26,7 +26,6 @@ namespace UnityEngine
 		}
 		public static bool operator ==(Object a, Object b) => Same(a, b);
 		public static bool operator !=(Object a, Object b) => !Same(a, b);
-		public static implicit operator bool(Object o) => !Same(o, null);
 		public override bool Equals(object o) => (o is null || o is Object) && Same(this, o as Object);
 		public override int GetHashCode() => _id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
@@ -56,15 +55,7 @@ namespace UnityEngine
 		}
 
 		public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
-		public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, true, position, rotation);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Clone(original, parent, true, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-		public static T Instantiate<T>(T original, Transform parent, bool worldSpace) where T : Object => (T)Instantiate((Object)original, parent, worldSpace);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 	}
 
 	public sealed partial class GameObject : Object
@@ -90,7 +81,6 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public bool activeSelf => _activeSelf;
 		public bool activeInHierarchy => _activeSelf && !_destroyed && (_transform._parent == null || _transform._parent._gameObject.activeInHierarchy);
-		public bool CompareTag(string t) => tag == t;
 
 		public void SetActive(bool value)
 		{
@@ -113,9 +103,6 @@ namespace UnityEngine
 		{
 			if (type == typeof(RectTransform) && !(_transform is RectTransform)) return _transform = _transform.ToRect();
 			if (typeof(Transform).IsAssignableFrom(type)) return null;
-			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (t != null && GetComponent(t) == null) AddComponent(t);
 			var c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
 			if (c is MonoBehaviour mb && activeInHierarchy) EngineLoop.Wake(mb);
@@ -152,16 +139,6 @@ namespace UnityEngine
 		}
 		public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)InChildren(typeof(T), includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { var r = new List<T>(); AllInChildren(r, includeInactive); return r.ToArray(); }
-		public T GetComponentInParent<T>(bool includeInactive = false)
-		{
-			for (Transform t = _transform; t != null; t = t._parent)
-				if (includeInactive || t._gameObject.activeInHierarchy)
-				{
-					Component c = t._gameObject.GetComponent(typeof(T));
-					if (c != null) return (T)(object)c;
-				}
-			return default;
-		}
 
 		internal override void DestroyNow()
 		{
@@ -183,13 +160,9 @@ namespace UnityEngine
 		public Transform transform => _gameObject._transform;
 		public override string name { get => _gameObject.name; set => _gameObject.name = value; }
 		public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
-		public bool CompareTag(string t) => _gameObject.tag == t;
-		public Component GetComponent(Type type) => _gameObject.GetComponent(type);
 		public T GetComponent<T>() => _gameObject.GetComponent<T>();
-		public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>(bool includeInactive = false) => _gameObject.GetComponentInParent<T>(includeInactive);
 
 		internal override void DestroyNow()
 		{
@@ -277,12 +250,6 @@ namespace UnityEngine
 			EngineLoop.Advance(c);
 			return c;
 		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null && routine._owner == this) routine._done = true; }
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in EngineLoop.Coroutines) if (c._owner == this && c._root == routine) c._done = true;
-		}
-		public void StopAllCoroutines() => EngineLoop.StopCoroutines(this);
 	}
 
 	public partial class YieldInstruction { }
@@ -320,26 +287,5 @@ namespace UnityEngine
 		public override bool keepWaiting => _predicate();
 	}
 
-	public sealed partial class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> _predicate;
-		public WaitUntil(Func<bool> predicate) { _predicate = predicate; }
-		public override bool keepWaiting => !_predicate();
-	}
-
 	[AttributeUsage(AttributeTargets.Field)] public sealed partial class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed partial class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public partial class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed partial class TooltipAttribute : Attribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public partial class SpaceAttribute : Attribute { public readonly float height; public SpaceAttribute(float height = 8) { this.height = height; } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed partial class RangeAttribute : Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed partial class RequireComponent : Attribute
-	{
-		public Type m_Type0, m_Type1, m_Type2;
-		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
-	}
 }

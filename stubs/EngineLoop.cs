@@ -223,7 +223,6 @@ namespace UnityEngine
 		static double _time;
 		static int _frame;
 		public static float deltaTime => 1f / 60f;
-		public static float time => (float)_time;
 		internal static double timeAsDouble => _time;
 		public static int frameCount => _frame;
 		internal static void Advance() { _frame++; _time += 1.0 / 60; }
@@ -260,7 +259,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition => _pos;
 		public static bool GetMouseButton(int button) => button == 0 && _held;
 		public static bool GetMouseButtonDown(int button) => button == 0 && _down;
-		public static bool GetMouseButtonUp(int button) => button == 0 && _up;
 	}
 
 	internal static class Cloner

@@ -13,7 +13,6 @@ namespace UnityEngine
 		internal static void Reset() => _cache.Clear();
 
 		public static Object Load(string path) => Load(path, typeof(Object));
-		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			string key = systemTypeInstance.Name + ":" + path;
@@ -107,13 +106,6 @@ namespace UnityEngine
 			File.WriteAllText(FilePath, sb.ToString());
 		}
 
-		public static void SetInt(string key, int value) => Data[key] = value;
-		public static int GetInt(string key, int defaultValue = 0) => Data.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		public static void SetFloat(string key, float value) => Data[key] = value;
-		public static float GetFloat(string key, float defaultValue = 0f) => Data.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-		public static void SetString(string key, string value) => Data[key] = value ?? "";
-		public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-		public static bool HasKey(string key) => Data.ContainsKey(key);
 	}
 
 	public enum SystemLanguage
@@ -124,7 +116,7 @@ namespace UnityEngine
 		Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+	public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
 
 	public static partial class Application
 	{
@@ -137,7 +129,6 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		// The game's device-specific parts (sound pool, store links) are its Android ones.
 		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static int targetFrameRate { get; set; } = -1;
 		public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
 	}
 
@@ -150,7 +141,6 @@ namespace UnityEngine
 	{
 		public static int width => 750;
 		public static int height => 1334;
-		public static float dpi => 326f;
 	}
 
 	public static partial class Debug

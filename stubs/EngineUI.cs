@@ -10,7 +10,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> _calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) => _calls.Add(call);
-		public void RemoveAllListeners() => _calls.Clear();
 		public void Invoke() { foreach (UnityAction a in _calls.ToArray()) a(); }
 	}
 }
@@ -30,19 +29,15 @@ namespace UnityEngine.UI
 	{
 		public string text { get; set; } = "";
 		public Font font { get; set; }
-		public int fontSize { get; set; } = 14;
 	}
 
 	public partial class Image : Graphic
 	{
-		float _fillAmount = 1f;
 		public Sprite sprite { get; set; }
-		public float fillAmount { get => _fillAmount; set => _fillAmount = Mathf.Clamp01(value); }
 	}
 
 	public partial class Selectable : MonoBehaviour
 	{
-		public bool interactable { get; set; } = true;
 	}
 
 	public partial class Button : Selectable

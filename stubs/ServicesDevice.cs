@@ -50,7 +50,7 @@ namespace UnityEngine.iOS
 
 namespace UnityEngine
 {
-	public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
+	public enum AndroidActivityIndicatorStyle { DontShow = -1 }
 
 	public static class Handheld
 	{

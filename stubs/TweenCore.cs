@@ -12,17 +12,17 @@ namespace DG.Tweening
 
 	public enum RotateMode { Fast, FastBeyond360 }
 
-	// Each family is In, Out, InOut in that order (EaseCurves relies on it).
+	// Each family is numbered In, Out, InOut in that order from 1 (EaseCurves relies on it).
 	public enum Ease
 	{
 		Linear,
-		InSine, OutSine, InOutSine,
-		InQuad, OutQuad, InOutQuad,
-		InCubic, OutCubic, InOutCubic,
-		InQuart, OutQuart, InOutQuart,
-		InExpo, OutExpo, InOutExpo,
-		InBack, OutBack, InOutBack,
-		InElastic, OutElastic, InOutElastic,
+		OutSine = 2, InOutSine,
+		OutQuad = 5,
+		InCubic = 7, OutCubic, InOutCubic,
+		InOutQuart = 12,
+		InExpo, OutExpo,
+		InBack = 16, OutBack,
+		OutElastic = 20,
 	}
 
 	public abstract class Tween
@@ -33,7 +33,7 @@ namespace DG.Tweening
 		internal float delay, delayDone;
 		internal int loops = 1;
 		internal LoopType loopType;
-		internal TweenCallback onStart, onComplete, onUpdate;
+		internal TweenCallback onStart, onComplete;
 		internal bool started, killed, paused, completed, nested;
 		internal int cycle;
 		internal float cyclePos;
@@ -104,7 +104,6 @@ namespace DG.Tweening
 				if (loopType == LoopType.Restart) Reset(false);
 				if (d <= 0f && loops < 0) break;
 			}
-			if (own && onUpdate != null) onUpdate();
 			if (completed) {
 				if (own && onComplete != null) onComplete();
 				if (!nested) Kill();
@@ -215,7 +214,7 @@ namespace DG.Tweening
 		}
 
 		List<Item> _items = new List<Item>();
-		float _duration, _lastStart;
+		float _duration;
 
 		internal Sequence() : base(null) { }
 
@@ -276,7 +275,6 @@ namespace DG.Tweening
 			if (tween != null) {
 				tween.nested = true;
 				TweenManager.Remove(tween);
-				_lastStart = time;
 			}
 			// Kept in time order; same-time items stay in the order they were added in.
 			int i = _items.Count;
@@ -288,7 +286,6 @@ namespace DG.Tweening
 
 		public Sequence Append(Tween t) { return Add(_duration, t, null); }
 		public Sequence Insert(float atPosition, Tween t) { return Add(atPosition, t, null); }
-		public Sequence Join(Tween t) { return Add(_lastStart, t, null); }
 		public Sequence AppendCallback(TweenCallback callback) { return Add(_duration, null, callback); }
 		public Sequence InsertCallback(float atPosition, TweenCallback callback) { return Add(atPosition, null, callback); }
 
@@ -298,13 +295,6 @@ namespace DG.Tweening
 			return this;
 		}
 
-		public Sequence PrependInterval(float interval)
-		{
-			foreach (var it in _items) it.time += interval;
-			_lastStart += interval;
-			_duration += interval;
-			return this;
-		}
 	}
 
 	public static class DOTween
@@ -323,10 +313,8 @@ namespace DG.Tweening
 			return t;
 		}
 		public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
-		public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
 		public static T Play<T>(this T t) where T : Tween { t.paused = false; return t; }
-		public static T Pause<T>(this T t) where T : Tween { t.paused = true; return t; }
 	}
 
 	internal static class TweenManager

@@ -34,57 +34,21 @@ namespace DG.Tweening
 				(a, b, e) => Values.Snap(a + (b - a) * e, snapping));
 		}
 
-		static Tweener ToColor(object target, float duration, Func<Color> get, Action<Color> set, Color end)
-		{
-			return To(target, duration, get, set, end, Color.LerpUnclamped);
-		}
 
-		static Tweener ToAlpha(object target, float duration, Func<Color> get, Action<Color> set, float end)
-		{
-			return To(target, duration, () => get().a, a => { var c = get(); c.a = a; set(c); }, end, (a, b, e) => a + (b - a) * e);
-		}
 
 		public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
 		{
 			return To(t, duration, () => t.position, v => t.position = v, endValue, snapping);
-		}
-		public static Tweener DOMoveX(this Transform t, float endValue, float duration, bool snapping = false)
-		{
-			return ToAxis(t, duration, () => t.position, v => t.position = v, 0, endValue, snapping);
-		}
-		public static Tweener DOMoveY(this Transform t, float endValue, float duration, bool snapping = false)
-		{
-			return ToAxis(t, duration, () => t.position, v => t.position = v, 1, endValue, snapping);
-		}
-		public static Tweener DOMoveZ(this Transform t, float endValue, float duration, bool snapping = false)
-		{
-			return ToAxis(t, duration, () => t.position, v => t.position = v, 2, endValue, snapping);
 		}
 
 		public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
 		{
 			return To(t, duration, () => t.localPosition, v => t.localPosition = v, endValue, snapping);
 		}
-		public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration, bool snapping = false)
-		{
-			return ToAxis(t, duration, () => t.localPosition, v => t.localPosition = v, 0, endValue, snapping);
-		}
-		public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration, bool snapping = false)
-		{
-			return ToAxis(t, duration, () => t.localPosition, v => t.localPosition = v, 1, endValue, snapping);
-		}
-		public static Tweener DOLocalMoveZ(this Transform t, float endValue, float duration, bool snapping = false)
-		{
-			return ToAxis(t, duration, () => t.localPosition, v => t.localPosition = v, 2, endValue, snapping);
-		}
 
 		public static Tweener DOScale(this Transform t, Vector3 endValue, float duration)
 		{
 			return To(t, duration, () => t.localScale, v => t.localScale = v, endValue, false);
-		}
-		public static Tweener DOScale(this Transform t, float endValue, float duration)
-		{
-			return t.DOScale(new Vector3(endValue, endValue, endValue), duration);
 		}
 		public static Tweener DOScaleX(this Transform t, float endValue, float duration)
 		{
@@ -133,18 +97,9 @@ namespace DG.Tweening
 			}, v => t.localPosition = v, Vector3.zero, (a, b, e) => Values.Snap(a + ShakePath.At(path, e), snapping));
 		}
 
-		public static Tweener DOAnchorPos(this RectTransform t, Vector2 endValue, float duration, bool snapping = false)
-		{
-			return To(t, duration, () => t.anchoredPosition, v => t.anchoredPosition = v, endValue,
-				(a, b, e) => Values.Snap(Vector2.LerpUnclamped(a, b, e), snapping));
-		}
 		public static Tweener DOAnchorPosX(this RectTransform t, float endValue, float duration, bool snapping = false)
 		{
 			return ToAxis(t, duration, () => t.anchoredPosition, v => t.anchoredPosition = v, 0, endValue, snapping);
-		}
-		public static Tweener DOAnchorPosY(this RectTransform t, float endValue, float duration, bool snapping = false)
-		{
-			return ToAxis(t, duration, () => t.anchoredPosition, v => t.anchoredPosition = v, 1, endValue, snapping);
 		}
 		public static Tweener DOAnchorPos3D(this RectTransform t, Vector3 endValue, float duration, bool snapping = false)
 		{
@@ -154,34 +109,6 @@ namespace DG.Tweening
 		public static Tweener DOFade(this AudioSource t, float endValue, float duration)
 		{
 			return To(t, duration, () => t.volume, v => t.volume = v, endValue, (a, b, e) => a + (b - a) * e);
-		}
-		public static Tweener DOFade(this CanvasGroup t, float endValue, float duration)
-		{
-			return To(t, duration, () => t.alpha, v => t.alpha = v, endValue, (a, b, e) => a + (b - a) * e);
-		}
-		public static Tweener DOFade(this Graphic t, float endValue, float duration)
-		{
-			return ToAlpha(t, duration, () => t.color, c => t.color = c, endValue);
-		}
-		public static Tweener DOColor(this Graphic t, Color endValue, float duration)
-		{
-			return ToColor(t, duration, () => t.color, c => t.color = c, endValue);
-		}
-		public static Tweener DOFade(this SpriteRenderer t, float endValue, float duration)
-		{
-			return ToAlpha(t, duration, () => t.color, c => t.color = c, endValue);
-		}
-		public static Tweener DOColor(this SpriteRenderer t, Color endValue, float duration)
-		{
-			return ToColor(t, duration, () => t.color, c => t.color = c, endValue);
-		}
-		public static Tweener DOFade(this Material t, float endValue, float duration)
-		{
-			return ToAlpha(t, duration, () => t.color, c => t.color = c, endValue);
-		}
-		public static Tweener DOColor(this Material t, Color endValue, float duration)
-		{
-			return ToColor(t, duration, () => t.color, c => t.color = c, endValue);
 		}
 	}
 }
