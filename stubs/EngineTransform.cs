@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { Self }
 
 	public partial class Transform : Component, IEnumerable
 	{
@@ -42,11 +41,9 @@ namespace UnityEngine
 		static float Div(float a, float b) => b == 0 ? 0 : a / b;
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
-		public void Rotate(Vector3 euler, Space relativeTo = Space.Self)
+		public void Rotate(Vector3 euler)
 		{
-			Quaternion q = Quaternion.Euler(euler);
-			if (relativeTo == Space.Self) localRotation = _lr * q;
-			else rotation = q * rotation;
+			localRotation = _lr * Quaternion.Euler(euler);
 		}
 
 		public Transform parent { get => _parent; set => SetParent(value, true); }

@@ -34,7 +34,7 @@ namespace DG.Tweening
 		internal int loops = 1;
 		internal LoopType loopType;
 		internal TweenCallback onStart, onComplete;
-		internal bool started, killed, paused, completed, nested;
+		internal bool started, killed, completed, nested;
 		internal int cycle;
 		internal float cyclePos;
 		bool _fresh = true;
@@ -159,7 +159,7 @@ namespace DG.Tweening
 
 		public bool IsPlaying()
 		{
-			return !killed && !paused && !completed;
+			return !killed && !completed;
 		}
 	}
 
@@ -314,7 +314,7 @@ namespace DG.Tweening
 		}
 		public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-		public static T Play<T>(this T t) where T : Tween { t.paused = false; return t; }
+		public static T Play<T>(this T t) where T : Tween { return t; }
 	}
 
 	internal static class TweenManager
@@ -328,7 +328,7 @@ namespace DG.Tweening
 		internal static void Update(float deltaTime)
 		{
 			foreach (var t in _tweens.ToArray()) {
-				if (t.killed || t.paused)
+				if (t.killed)
 					continue;
 				if (t.TargetGone)
 					t.Kill();
