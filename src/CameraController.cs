@@ -187,8 +187,6 @@ public class CameraController : MonoBehaviour
 			complete();
 			if (_unlockGachaAnimList.Count > 0) {
 				_unlockGachaAnimList[0]();
-				// The queued call is made before removal, so a new request is queued while the
-				// outgoing sequence still counts as playing.
 				_unlockGachaAnimList.Remove(_unlockGachaAnimList[0]);
 			}
 		});

@@ -88,6 +88,8 @@ namespace DG.Tweening
 				float to = cyclePos + dt;
 				bool end = to >= d;
 				if (end) to = d;
+				// Like DOTween, the tween no longer counts as playing while its last step's callbacks run.
+				if (end && loops >= 0 && cycle + 1 >= loops) completed = true;
 				Move(Map(cyclePos), Map(to), _fresh, callbacks);
 				if (killed) return;
 				_fresh = false;

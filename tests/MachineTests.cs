@@ -136,21 +136,26 @@ public class MachineTests
 	[Fact]
 	public void MachinesUnlockByTotalScoreAndPlayItOnce()
 	{
-		GameRun run = Start(0, 600);
+		GameRun run = Start(10, 1000);
 		PlayerGachaController second = run.Main.PlayerMaker.GetComponent<PlayerGachaMaker>().GachaList[1];
 		ItemGachaController nextItem = run.Main.PlayerMaker.GetComponent<ItemGachaMaker>().GachaList[1];
 		Assert.True(second.gameObject.activeSelf);
-		Assert.False(nextItem.gameObject.activeSelf);
 		Assert.Equal(40f, second.transform.position.y);
 		Assert.False(run.Main.Input.InputPermit);
 		run.Wait(5);
 		Assert.True(second.PlayedUnlockAnim);
-		Assert.True(run.Main.Input.InputPermit);
 		Assert.Equal(0f, second.transform.position.y);
+		// the second unlock was queued and plays right after the first
+		run.Wait(4);
+		Assert.True(nextItem.PlayedUnlockAnim);
+		Assert.True(run.Main.Input.InputPermit);
+		Assert.Equal(0f, nextItem.transform.position.y);
+		Hit(nextItem);
+		Assert.Equal(0, run.Main.Score.CoinCount);
 
 		run.Main.ResetGame();
 		Assert.Equal(0f, second.transform.position.y);
-		Assert.False(nextItem.gameObject.activeSelf);
+		Assert.True(nextItem.gameObject.activeSelf);
 	}
 
 	[Fact]
