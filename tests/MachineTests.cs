@@ -169,6 +169,9 @@ public class MachineTests
 		AssertAt(8, 28, players[6]);
 		AssertAt(-43, 10, items[5]);
 		AssertAt(-8, 28, items[6]);
+		// the ground reaches the sixth machine of each row
+		Assert.InRange(players[5].transform.position.x, 46.5f, run.Main.BgRect.xMax);
+		Assert.InRange(items[5].transform.position.x, run.Main.BgRect.xMin, -43f);
 		AssertAt(8, -7, Players().Single(p => p.Data.type == PlayerType.GON1));
 		AssertAt(8, -12, Players().Single(p => p.Data.type == PlayerType.RHINO1));
 		AssertAt(15, -7, Players().Single(p => p.Data.type == PlayerType.DRONE1));
