@@ -45,7 +45,7 @@ public class BeamAttachment : MonoBehaviour
         angle.y = transform.eulerAngles.y + data.startRotation;
         transform.eulerAngles = angle;
         Vector3 angle2 = angle;
-        angle2.y = data.addRotation;
+        angle2.y += data.addRotation;
         Sequence seq = DOTween.Sequence();
         seq.OnComplete(() =>
         {
@@ -63,8 +63,8 @@ public class BeamAttachment : MonoBehaviour
             // 2, that is 0.2s in and 0.2s out starting at 1.8s.
             seq.Insert(0f, _meshTrans.DOScaleX(_defMeshScale.x, data.duration * 0.1f).SetEase(Ease.OutExpo));
             seq.Insert(0f, _meshTrans.DOScaleY(_defMeshScale.y, data.duration * 0.1f).SetEase(Ease.OutExpo));
-            // The target is written as an absolute Y of addRotation. FastBeyond360 lets values
-            // over 360 spin full turns instead of taking the short path.
+            // The target is addRotation past the start angle. FastBeyond360 lets values over 360
+            // spin full turns instead of taking the short path.
             seq.Insert(0f, transform.DORotate(angle2, data.duration * 1f, RotateMode.FastBeyond360).SetEase(Ease.Linear));
             seq.Insert(data.duration * 0.9f, _meshTrans.DOScaleX(0f, data.duration * 0.1f).SetEase(Ease.InExpo));
             seq.Insert(data.duration * 0.9f, _meshTrans.DOScaleY(0f, data.duration * 0.1f).SetEase(Ease.InExpo));

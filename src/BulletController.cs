@@ -128,8 +128,8 @@ public class BulletController : ChaseTarget
 
         // パーティクル色変更対応
         _mainMaterial = null;
-        // Stays null unless particle coloring is on. FlushLoop and FlushOne read colors from it,
-        // so flashing needs changeParticleColor.
+        // Stays null unless particle coloring is on. FlushLoop and FlushOne read colors from the
+        // renderer's material instead.
         if (_bulletData.changeParticleColor == true)
         {
             _mainMaterial = material;
@@ -227,8 +227,8 @@ public class BulletController : ChaseTarget
     {
         KillSeq();
         ResetColor();
-        Color c = _mainMaterial.GetColor("_Color");
-        Color ec = _mainMaterial.GetColor("_EmissionColor");
+        Color c = _renderer.sharedMaterial.GetColor("_Color");
+        Color ec = _renderer.sharedMaterial.GetColor("_EmissionColor");
         // The loop shows 2.5× brightness for 0.03s every 0.13s and repeats without end until
         // killed.
         c *= 2.5f;
@@ -251,8 +251,8 @@ public class BulletController : ChaseTarget
     {
         KillSeq();
         ResetColor();
-        Color c = _mainMaterial.GetColor("_Color");
-        Color ec = _mainMaterial.GetColor("_EmissionColor");
+        Color c = _renderer.sharedMaterial.GetColor("_Color");
+        Color ec = _renderer.sharedMaterial.GetColor("_EmissionColor");
         c *= 1.5f;
         ec *= 1.5f;
         FlushColor(c, ec);
@@ -345,7 +345,7 @@ public class BulletController : ChaseTarget
         }
 
         // 支援系
-        if(_support != null)
+        if(_bulletData.supportData != null)
         {
             // Support speed replaces the base speed and any missile boost.
             speed = _support.Speed;

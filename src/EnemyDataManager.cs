@@ -566,8 +566,8 @@ public class EnemyDataManager : MonoBehaviour
         //アパッチB hard - 1
         apacheB.material = _main.MaterialManager.enemy3;
         apacheB.displayCountLimit = 2;
-        manmothC.limitDistanceExteW = 20f;
-        manmothC.limitDistanceExteH = 20f;
+        apacheB.limitDistanceExteW = 20f;
+        apacheB.limitDistanceExteH = 20f;
         apacheB.chaseSpeed = 0.5f;
         apacheB.animScale = 1;
         apacheB.speed = 18;

@@ -203,7 +203,7 @@ public class EnemyMaker : MonoBehaviour {
 		}
 
 		//画面に出る敵の限界数を超えてしまうとき
-		if (_liveEnemys.Count > DISPLAY_COUNT_MAX) {
+		if (_liveEnemys.Count >= DISPLAY_COUNT_MAX) {
 			return;
 		}
 

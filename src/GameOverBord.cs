@@ -162,8 +162,8 @@ public class GameOverBord : MonoBehaviour
 
         _main.PlayButtonSE();
 
-        // The board is hidden while sharing and is shown again only by SpitCoin once the reward is
-        // paid.
+        // StartShare shows the board again at once, so it stays up if the share is cancelled; a
+        // completed share hides it until SpitCoin has paid the reward.
         gameObject.SetActive(false);
 
         StartShare();

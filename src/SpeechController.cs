@@ -59,8 +59,8 @@ public class SpeechController : MonoBehaviour
 		// After the first forced showing, later runs go through the random gate.
 		_isUpdate1_3 = true;
 
-		// Stored in _seq only so Hide can kill it; this method never kills an earlier sequence
-		// itself.
+		// Stored in _seq so Hide or the next StartRun can kill it.
+		KillSeq ();
 		Sequence seq = DOTween.Sequence ();
 		seq.AppendInterval (0.55f);
 		seq.AppendCallback (()=>{

@@ -40,6 +40,7 @@ public class SupportAttachment : MonoBehaviour {
 
 	protected void SetTarget(){
 		if(_target == null || (_data.resetTarget && !_target.gameObject.activeSelf)){
+			_target = null;
 			bool isSet = false;
 			for(int i = 0; i < _main.LiveEnemies.Count; i++){
 				if(SetTarget2(_main.LiveEnemies[i])){
@@ -83,7 +84,7 @@ public class SupportAttachment : MonoBehaviour {
 		}
 		if (_speed <= 0f) {
 			_speed = 0f;
-			if(_customMuzzle != null && !_customMuzzle.Alive){
+			if(_customMuzzle != null && !_customMuzzle.Alive && _data.muzzle != null){
 				_customMuzzle.Alive = true;
 				_customMuzzle.ResetTiming ();
 			}

@@ -199,7 +199,7 @@ public class RunTests
 				Forward(run);
 			}
 			List<EnemyController> live = run.Main.LiveEnemies;
-			Assert.True(live.Count <= 71);
+			Assert.True(live.Count <= 70);
 			foreach (var group in live.GroupBy(e => e.EnemyData)) {
 				Assert.True(group.Count() <= group.Key.displayCountLimit, group.Key.prefab.name);
 			}
@@ -213,5 +213,14 @@ public class RunTests
 			}
 			seen.IntersectWith(live);
 		}
+
+		// The hard helicopter reaches 20 past the limits it is given.
+		run.Main.EnemyMaker.enabled = false;
+		foreach (EnemyController e in run.Main.LiveEnemies.ToArray()) {
+			e.Die();
+		}
+		EnemyController heli = ShootTests.Place(run, ShootTests.Enemies(run).apacheB, new Vector3(0, 0, 210), 180);
+		run.Wait(0.1f);
+		Assert.True(heli.gameObject.activeSelf);
 	}
 }

@@ -125,6 +125,61 @@ public class ShootTests
 	}
 
 	[Fact]
+	public void BeamsAndSupportShotsRunOnTheirOwnData()
+	{
+		GameRun run = Begin();
+		MuzzleDataManager prefabs = run.Main.MuzzleManager;
+		// A rotating beam sweeps addRotation on from the angle it starts at.
+		BulletData beam = Shot(prefabs.goPlayerBulletBeam);
+		beam.beamData = new BeamData();
+		beam.beamData.isRotate = true;
+		beam.beamData.addRotation = 90;
+		run.Main.CreateBullet(null, beam, run.Main.PlayerPos, new Vector3(0, 90, 0), null);
+		Transform beamShot = Bullets("PlayerBulletBeam(Clone)")[0].transform;
+		run.Drag(375, 100, 375, 500, 2f);
+		Assert.Equal(180f, beamShot.eulerAngles.y, 1);
+
+		// The pooled support shot comes back without support data, flashing with no particle
+		// color: it keeps its own speed of zero.
+		BulletData support = Shot(prefabs.goPlayerBulletSupport);
+		support.supportData = new SupportData();
+		support.supportData.muzzle = new MuzzleData();
+		support.supportData.muzzle.bulletData = Shot(prefabs.goPlayerBulletSniper);
+		support.supportData.muzzle.bulletData.speed = 0;
+		Vector3 pos = run.Main.PlayerPos + new Vector3(-20, 1, 0);
+		run.Main.CreateBullet(null, support, pos, Vector3.zero, null);
+		BulletController shot = Bullets("PlayerBulletSupport(Clone)")[0];
+		shot.Reset();
+		BulletData still = Shot(prefabs.goPlayerBulletSupport);
+		still.speed = 0;
+		still.isFlush = true;
+		still.changeParticleColor = false;
+		run.Main.CreateBullet(null, still, pos, Vector3.zero, null);
+		run.Drag(375, 500, 375, 700, 0.3f);
+		Assert.Equal(pos, shot.transform.position);
+		shot.Reset();
+
+		// Back with support data and no muzzle, it stops by the nearest enemy without firing, and
+		// when that one dies it turns to the next in reach and stays.
+		support.supportData = new SupportData();
+		support.supportData.resetTarget = true;
+		support.supportData.targetDistance = 30;
+		StasisData stasis = new StasisData();
+		stasis.stayDuration = 100;
+		EnemyController near = Place(run, Enemies(run).lapterA, new Vector3(-28, 0, 0), 0);
+		EnemyController far = Place(run, Enemies(run).penguinT, new Vector3(-36, 0, 0), 0);
+		near.GetComponent<BreakObject>().Stay(stasis, null, 0f);
+		far.GetComponent<BreakObject>().Stay(stasis, null, 0f);
+		run.Main.CreateBullet(null, support, run.Main.PlayerPos + new Vector3(-20, 1, 0), Vector3.zero, null);
+		run.Drag(375, 700, 375, 900, 0.3f);
+		pos = shot.transform.position;
+		near.Die();
+		run.Drag(375, 900, 375, 1100, 0.3f);
+		Assert.Equal(pos, shot.transform.position);
+		Assert.Empty(Bullets("PlayerBulletSniper(Clone)"));
+	}
+
+	[Fact]
 	public void PopUpsStackThreeDeepAndHideTogether()
 	{
 		GameRun run = Begin();
@@ -159,13 +214,13 @@ public class ShootTests
 		return run;
 	}
 
-	static EnemyDataManager Enemies(GameRun run)
+	internal static EnemyDataManager Enemies(GameRun run)
 	{
 		return run.Main.EnemyMaker.GetComponent<EnemyDataManager>();
 	}
 
 	// Spawns one enemy through the EnemyMaker's own spawn step at an offset from the player, facing angleY.
-	static EnemyController Place(GameRun run, EnemyData data, Vector3 offset, float angleY)
+	internal static EnemyController Place(GameRun run, EnemyData data, Vector3 offset, float angleY)
 	{
 		const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
 		BreakObjInitSetting setting = (BreakObjInitSetting)typeof(EnemyMaker).GetField("_initSetting", flags).GetValue(run.Main.EnemyMaker);
@@ -175,6 +230,14 @@ public class ShootTests
 		setting.limitDown = setting.limitLeft = -200;
 		typeof(EnemyMaker).GetMethod("CreateEnemy", flags).Invoke(run.Main.EnemyMaker, new object[] { data });
 		return run.Main.LiveEnemies.Last();
+	}
+
+	static BulletData Shot(GameObject prefab)
+	{
+		BulletData data = new BulletData();
+		data.prefab = prefab;
+		data.playerBullet = true;
+		return data;
 	}
 
 	static BulletController[] Bullets(string name)
