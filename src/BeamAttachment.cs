@@ -65,7 +65,7 @@ public class BeamAttachment : MonoBehaviour
             seq.Insert(0f, _meshTrans.DOScaleY(_defMeshScale.y, data.duration * 0.1f).SetEase(Ease.OutExpo));
             // The target is addRotation past the start angle. FastBeyond360 lets values over 360
             // spin full turns instead of taking the short path.
-            seq.Insert(0f, transform.DORotate(angle2, data.duration * 1f, RotateMode.FastBeyond360).SetEase(Ease.Linear));
+            seq.Insert(0f, transform.DORotate(angle2, data.duration, RotateMode.FastBeyond360).SetEase(Ease.Linear));
             seq.Insert(data.duration * 0.9f, _meshTrans.DOScaleX(0f, data.duration * 0.1f).SetEase(Ease.InExpo));
             seq.Insert(data.duration * 0.9f, _meshTrans.DOScaleY(0f, data.duration * 0.1f).SetEase(Ease.InExpo));
         }

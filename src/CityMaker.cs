@@ -114,7 +114,7 @@ public class CityMaker : MonoBehaviour {
 			_deadList.RemoveAt(_deadList.Count - 1);
 		}
 		else {
-			buil = ((GameObject)Instantiate(prefab)).GetComponent<BuildingController>();
+			buil = Instantiate(prefab).GetComponent<BuildingController>();
 			buil.transform.parent = transform;
 			buil.SetParams(this);
 		}

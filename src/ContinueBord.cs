@@ -108,7 +108,7 @@ public class ContinueBord : MonoBehaviour {
 
 		// Continue is called only from the ad's success callback; the failure callback does
 		// nothing, which leaves the board open.
-		_main.Ads.PlayAds(true, new Action(_owner.Continue), () => {/*広告見なかった時の処理*/});
+		_main.Ads.PlayAds(true, _owner.Continue, () => {/*広告見なかった時の処理*/});
 		_main.AnalyticsData.SendDataContinue(true);
 	}
 	

@@ -253,7 +253,7 @@ public class EnemyMaker : MonoBehaviour {
 		}
 
 		//なかったら新規作成
-		GameObject newEnemy = (GameObject)GameObject.Instantiate(newEnemyData.prefab);
+		GameObject newEnemy = GameObject.Instantiate(newEnemyData.prefab);
 		EnemyController newController = newEnemy.GetComponent<EnemyController>();
 		
 		// SetParams receives this maker so the enemy can report back through DieEnemy.

@@ -52,7 +52,7 @@ public class ItemGachaMaker : MonoBehaviour {
 					break;
 				}
 			}
-			GameObject go = (GameObject)GameObject.Instantiate (gachaData.prefab);
+			GameObject go = GameObject.Instantiate (gachaData.prefab);
 			go.transform.parent = this.transform.Find ("ItemGachas");
 			ItemGachaController gachaCon = go.AddComponent<ItemGachaController> ();
 			gachaCon.SetParams (gachaData, isUnlock);

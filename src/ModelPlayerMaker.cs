@@ -30,7 +30,7 @@ public class ModelPlayerMaker : MonoBehaviour {
 
     protected ModelPlayerController CreateModel( PlayerData data ) {
 
-        GameObject obj = (GameObject)Instantiate( data.model );
+        GameObject obj = Instantiate( data.model );
         obj.transform.parent = this.transform;
         obj.name = data.name;
 

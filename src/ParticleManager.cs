@@ -60,7 +60,7 @@ public class ParticleManager : MonoBehaviour {
 			_pool.RemoveAt(_pool.Count - 1);
 		}
 		else {
-			particle = ((GameObject)Instantiate(prefab)).GetComponent<ParticleController>();
+			particle = Instantiate(prefab).GetComponent<ParticleController>();
 		}
 		particle.transform.parent = parent;
 		particle.gameObject.SetActive(true);

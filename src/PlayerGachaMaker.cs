@@ -144,7 +144,7 @@ public class PlayerGachaMaker : MonoBehaviour {
     protected void CreateGachaConOne( PlayerMaker playerMaker, PlayerGachaData gachaData, int i, bool isUnlock, PlayerType lastSpitPlayer ) {
 
         // プレハブからガチャを生成する
-        GameObject gacha = (GameObject)Instantiate( gachaData.prefab );
+        GameObject gacha = Instantiate( gachaData.prefab );
         // Find returns null when the child is missing, which would leave the machine at the scene
         // root.
         gacha.transform.parent = this.transform.Find( "PlayerGachas" );

@@ -193,7 +193,7 @@ public class PlayerMaker : MonoBehaviour {
     /// <returns></returns>
     public PlayerController CreateOne( PlayerData playerData, Vector3 startPos, Vector3 endPos ) {
 
-        GameObject obj = (GameObject)Instantiate( playerData.prefab );
+        GameObject obj = Instantiate( playerData.prefab );
         PlayerController player = obj.GetComponent<PlayerController>();
         player.SetParams( playerData, this );
 

@@ -35,7 +35,7 @@ public class PowerMaker : MonoBehaviour {
 
     protected void CreateOne( ObjectType type, ItemType itemType, Vector3 pos, Vector3 addPos, bool isRandom, int rate ) {
 
-        GameObject obj = (GameObject)Instantiate( type == ObjectType.COIN ? goCoin : goItem );
+        GameObject obj = Instantiate( type == ObjectType.COIN ? goCoin : goItem );
         obj.transform.parent = this.transform;
         obj.transform.position = pos;
 

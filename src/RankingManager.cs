@@ -72,7 +72,7 @@ public class RankingManager : MonoBehaviour
 		}
 		
 		// Social.ReportScore takes a long score.
-		long score = (long)newScore;
+		long score = newScore;
 		//共有リーダーボードのID（全キャラクター共通）
 		string ID = "TimeLockerBordID";
 

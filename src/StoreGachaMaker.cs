@@ -86,7 +86,7 @@ public class StoreGachaMaker : MonoBehaviour {
 
 	protected void CreateGachaConOne(StoreGachaData gachaData, int i, bool isUnlock){
 
-		GameObject go = (GameObject)GameObject.Instantiate (gachaData.prefab);
+		GameObject go = GameObject.Instantiate (gachaData.prefab);
 		go.transform.parent = this.transform.Find ("StoreGachas");
 		StoreGachaController gachaCon = go.AddComponent<StoreGachaController> ();
 		gachaCon.SetParams (this, gachaData, isUnlock);

@@ -80,8 +80,8 @@ public class UnlockUIBord : MonoBehaviour
 
 		// Step size is the score divided by its digit count squared; 100 has 3 digits, so 100 / 9
 		// rounds to 11, about nine ticks.
-		float hosei = (float)_main.Score.OldScore.ToString ().Length * (float)_main.Score.OldScore.ToString ().Length;
-		int num = Mathf.RoundToInt ((float)_main.Score.OldScore / hosei);
+		float hosei = _main.Score.OldScore.ToString ().Length * _main.Score.OldScore.ToString ().Length;
+		int num = Mathf.RoundToInt (_main.Score.OldScore / hosei);
 		// At least one per tick so the countdown always reaches the target.
 		if (num < 1) { 
 			num = 1;
