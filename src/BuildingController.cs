@@ -32,8 +32,7 @@ public class BuildingController : IUpdatable {
 		_builType = builType;
 
 		//最初はスケール0
-		Vector3 scale = Vector3.zero;
-		this.transform.localScale = scale;
+		this.transform.localScale = Vector3.zero;
 		//矩形を設定し回避可能にする
 		_hitObject.ForceSetRect(rect);
 		//自己位置保持して初期位置へ

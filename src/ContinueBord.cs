@@ -220,8 +220,7 @@ public class ContinueBord : MonoBehaviour {
 		Sequence seq = DOTween.Sequence();
 		// Waits 0.3 seconds after the board opens before the ad button starts pulsing.
 		seq.OnComplete(PlayAddButtonAnimation);
-		float delay = 0.3f;
-		seq.AppendInterval(delay);
+		seq.AppendInterval(0.3f);
 		
 		_seqScale = seq;
 		_seqScale.Play();

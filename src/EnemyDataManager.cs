@@ -549,8 +549,7 @@ public class EnemyDataManager : MonoBehaviour
         mdA.rapidCount = 1;
         mdA.rapidInterval = 0.1f;
         mdA.restInterval = 0.1f;
-        // mdA was just constructed, so this branch always assigns bdA.
-        mdA.bulletData = mdA == null ? null : bdA;
+        mdA.bulletData = bdA;
 
         apacheA.material = _main.MaterialManager.enemy1;
         apacheA.animScale = 1f;

@@ -213,8 +213,7 @@ public class GuidController : MonoBehaviour
             
             
             //上
-            Vector3 r = item.transform.eulerAngles;
-            if(Mathf.Round(r.y) == 0)
+            if(Mathf.Round(item.transform.eulerAngles.y) == 0)
             {
                 return item.gameObject;
             }

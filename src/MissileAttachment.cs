@@ -285,8 +285,7 @@ public class MissileAttachment : MonoBehaviour
         _rotateSpeed += Time.deltaTime * _main.TimeScale * _missileData.rotateUpSpeed;
 
         // ターゲットに向く
-        Vector3 pos = _target.WorldColliderPos;
-        Vector3 vector = pos - transform.position;
+        Vector3 vector = _target.WorldColliderPos - transform.position;
         Quaternion look = Quaternion.LookRotation(vector);
         // Slerp factor is rate × delta. At 10/s and 1/60s, the missile turns about 17% of the way
         // each frame.

@@ -4,7 +4,4 @@ public class MultiCallBackData {
 	public System.Action complete;
 	public int maxCount;
 	public int count;
-
-	public MultiCallBackData(){
-	}
 }

@@ -121,8 +121,6 @@ public class PlayerGachaController : GachaController {
 
         _curModel = _playerMaker.ModelMaker.ShowGachaPosition( this.gameObject, _gachaData.playerDataList[ count ].type, curBodyAngle, 0.01f, 0.15f );
 
-        float interval = 1.15f;
-
         // An empty sequence used as a 1.15 second timer; its completion advances to the next model
         // and hides the current one.
         _seq = DOTween.Sequence()
@@ -130,7 +128,7 @@ public class PlayerGachaController : GachaController {
                 count++;
                 StartDisplayModels( count, _curModel );
             } )
-            .AppendInterval( interval );
+            .AppendInterval( 1.15f );
 
         _seq.Play();
 

@@ -54,7 +54,6 @@ public class PlayerGachaMaker : MonoBehaviour {
 
         // 解除済みのガチャを取得する
         List<PlayerGachaController> gachaList = new List<PlayerGachaController>();
-        gachaList.Clear();
         foreach( PlayerGachaController gacha in _allGachaControllerList ) {
             // Locked machines are removed here instead of being hidden, so they are not placed in
             // the layout.

@@ -30,9 +30,6 @@ public class SpeechController : MonoBehaviour
 	protected List<string> _strListEN = new List<string> ();
 	protected List<string> _strListJP = new List<string> ();
 
-	public SpeechController ()
-	{}
-
 	/// <summary>
 	/// Must run before StartRun or Hide, since both use _rectTrans and _text, which are only set
 	/// here.

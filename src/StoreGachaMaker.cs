@@ -32,7 +32,6 @@ public class StoreGachaMaker : MonoBehaviour {
 
 		//ガチャコントローラー作成
 		List<StoreGachaController> startGachaControllerList = new List<StoreGachaController> ();
-		startGachaControllerList.Clear ();
 		foreach (StoreGachaController con in _allGachaControllerList) {
 			//購入済み又は未解禁
 			if(_main.Buy.IsBought(con.GachaData.storeType) || !con.CheckUnlock ()){

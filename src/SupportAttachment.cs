@@ -96,8 +96,7 @@ public class SupportAttachment : MonoBehaviour {
 			return;
 		}
 		_rotateSpeed += Time.deltaTime * _main.TimeScale * _data.rotateUpSpeed;
-		Vector3 tpos = _target.WorldColliderPos;
-		Vector3 look = tpos - this.transform.position;
+		Vector3 look = _target.WorldColliderPos - this.transform.position;
 		Quaternion q = Quaternion.LookRotation (look);
 		this.transform.rotation = Quaternion.Slerp (this.transform.rotation, q, Time.deltaTime * _main.TimeScale * _rotateSpeed);
 	}

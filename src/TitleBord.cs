@@ -16,9 +16,6 @@ public class TitleBord : MonoBehaviour
 	protected RectTransform _titleTrans;
 	protected Sequence _seq;
 
-	public TitleBord()
-	{}
-
 	/// <summary>
 	/// Places the title 800 units off to the right so InitRun can slide it in; the image keeps its
 	/// position.

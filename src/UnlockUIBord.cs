@@ -18,9 +18,6 @@ public class UnlockUIBord : MonoBehaviour
 	protected GachaController _nextGacha;
 	protected Sequence _seq;
 
-	public UnlockUIBord()
-	{}
-
 	public void Init()
 	{
 		_main = MainController.Instance;
