@@ -9,7 +9,7 @@ public class BeamAttachment : MonoBehaviour
 {
     protected MainController _main;
     protected BulletController _owner;
-    protected Vector3 _distance;
+    protected Vector3 _offset;
     protected Transform _meshTrans;
     protected Vector3 _defMeshPos;
     protected Vector3 _defMeshScale;
@@ -31,7 +31,7 @@ public class BeamAttachment : MonoBehaviour
     public void StartRun(BeamData data)
     {
         // 継続エフェクト撃ち落とし対応
-        _distance = transform.position - _main.PlayerPos;
+        _offset = transform.position - _main.PlayerPos;
 
         // 回転と上下往復
         if (_seq != null)
@@ -44,8 +44,8 @@ public class BeamAttachment : MonoBehaviour
         Vector3 angle = Vector3.zero;
         angle.y = transform.eulerAngles.y + data.startRotation;
         transform.eulerAngles = angle;
-        Vector3 angle2 = angle;
-        angle2.y += data.addRotation;
+        Vector3 endAngle = angle;
+        endAngle.y += data.addRotation;
         Sequence seq = DOTween.Sequence();
         seq.OnComplete(() =>
         {
@@ -65,7 +65,7 @@ public class BeamAttachment : MonoBehaviour
             seq.Insert(0f, _meshTrans.DOScaleY(_defMeshScale.y, data.duration * 0.1f).SetEase(Ease.OutExpo));
             // The target is addRotation past the start angle. FastBeyond360 lets values over 360
             // spin full turns instead of taking the short path.
-            seq.Insert(0f, transform.DORotate(angle2, data.duration, RotateMode.FastBeyond360).SetEase(Ease.Linear));
+            seq.Insert(0f, transform.DORotate(endAngle, data.duration, RotateMode.FastBeyond360).SetEase(Ease.Linear));
             seq.Insert(data.duration * 0.9f, _meshTrans.DOScaleX(0f, data.duration * 0.1f).SetEase(Ease.InExpo));
             seq.Insert(data.duration * 0.9f, _meshTrans.DOScaleY(0f, data.duration * 0.1f).SetEase(Ease.InExpo));
         }
@@ -87,11 +87,11 @@ public class BeamAttachment : MonoBehaviour
     }
 
     /// <summary>
-    /// Must run after StartRun, because _seq and _distance are only set there.
+    /// Must run after StartRun, because _seq and _offset are only set there.
     /// </summary>
     public void OrgUpdate()
     {
-        transform.position = _main.PlayerPos + _distance;
+        transform.position = _main.PlayerPos + _offset;
         _seq.timeScale = _main.TimeScale;
     }
 }

@@ -44,8 +44,8 @@ public class BonusController : MonoBehaviour
 		}
 
 		//所持しているコインの数で変更する
-		var grobal = MainController.Instance;
-		var coin = grobal.Score.CoinCount;
+		var main = MainController.Instance;
+		var coin = main.Score.CoinCount;
 		
 		// 40 or fewer coins spits 60; more than 40 spits 50.
 		if (coin <= 40) {
@@ -83,15 +83,15 @@ public class BonusController : MonoBehaviour
 		}
 
 		// Number of StartRun calls that show nothing; one is skipped in training.
-		var like = 0;
+		var unlockCount = 0;
 		if (_main.IsTraining) {
 			//トレーニング中なら、一回目らしい反応なし
-			like = 1;
+			unlockCount = 1;
 		}
 		
 		_rewardObj = this.GetComponent<RewardObject>();
 		//表示しない回数を渡す
-		_rewardObj.SetParams(like);
+		_rewardObj.SetParams(unlockCount);
 		//ほんとはよくないと思うよ。
 		Reset();
 	}

@@ -34,7 +34,7 @@ public class BulletController : ChaseTarget
     /// </summary>
     protected float _limitSecond = -1f;
 
-    protected Vector3 _distance;
+    protected Vector3 _offset;
     protected Transform _trackingTrans;
 
     protected Transform _rotateTrans;
@@ -110,7 +110,7 @@ public class BulletController : ChaseTarget
             {
                 _trackingTrans = ownerEnemy.transform;
             }
-            _distance = pos - _trackingTrans.position;
+            _offset = pos - _trackingTrans.position;
         }
 
         // マテリアル
@@ -356,7 +356,7 @@ public class BulletController : ChaseTarget
         if (_bulletData.isOwnerTracking == true)
         {
             // Tracking shots ignore speed and keep their spawn offset from the owner.
-            transform.position = _trackingTrans.position + _distance;
+            transform.position = _trackingTrans.position + _offset;
         }
         else
         {

@@ -82,7 +82,7 @@ public class CameraController : MonoBehaviour
 	/// Kills any move in progress; with setDefaultPos, the shake starts from the resting pose.
 	/// Strength is scaled to 60%.
 	/// </summary>
-	public void Shake(float strengs, bool setDefaultPos = true)
+	public void Shake(float strength, bool setDefaultPos = true)
 	{
 		if (_main.IsPause)
 			return;
@@ -91,8 +91,8 @@ public class CameraController : MonoBehaviour
 			_camera.transform.localPosition = _defaultPos;
 			_camera.transform.localEulerAngles = _defaultAngle;
 		}
-		strengs *= 0.6f;
-		_tweenShake = _camera.transform.DOShakePosition(0.15f, strengs, 30, 0f).SetEase(Ease.InOutCubic);
+		strength *= 0.6f;
+		_tweenShake = _camera.transform.DOShakePosition(0.15f, strength, 30, 0f).SetEase(Ease.InOutCubic);
 	}
 
 	public void CameraMove(Vector3 pos, Vector3 angle, float delay, float duration, Ease easetype, Action callBack)

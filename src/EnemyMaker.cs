@@ -68,24 +68,24 @@ public class EnemyMaker : MonoBehaviour {
 		_stage = transform.Find("Alive");
 		_pool = transform.Find("Dead");
 
-		EnemyDataManager enemyMaker = GetComponent<EnemyDataManager>();
-		enemyMaker.SetEnemyData();
+		EnemyDataManager enemyDataManager = GetComponent<EnemyDataManager>();
+		enemyDataManager.SetEnemyData();
 
 		EnemyLevelDataManager levelMaker = GetComponent<EnemyLevelDataManager>();
-		List<EnemyLevelData> levelDataList = levelMaker.SetLevelData(enemyMaker);
+		List<EnemyLevelData> levelDataList = levelMaker.SetLevelData(enemyDataManager);
 
 		EnemyTrainingLevelDataManager training = GetComponent<EnemyTrainingLevelDataManager>();
-		List<EnemyLevelData> trainingLevelDataList = training.SetLevelData(enemyMaker);
+		List<EnemyLevelData> trainingLevelDataList = training.SetLevelData(enemyDataManager);
 
 		BossLevelDataManager bossMaker = GetComponent<BossLevelDataManager>();
-		List<BossLevelData> bossLevelDataList = bossMaker.SetLevelData(enemyMaker);
+		List<BossLevelData> bossLevelDataList = bossMaker.SetLevelData(enemyDataManager);
 
 		_selectManager = GetComponent<EnemySelectManager>();
 		_selectManager.Init(trainingLevelDataList, levelDataList, bossLevelDataList);
 
 		//今ある全ての敵を配備しておく
 
-		foreach (EnemyData eData in enemyMaker.AllDataList) {
+		foreach (EnemyData eData in enemyDataManager.AllDataList) {
 			// Every enemy type is instantiated once up front and then reset, so the first spawn of
 			// each prefab can reuse a pooled instance rather than instantiate mid-game.
 			CreateEnemy(eData);

@@ -30,7 +30,7 @@ public class EnemySelectManager : MonoBehaviour {
 	//現在生成されているウェーブのカウント（外に公開）
 	protected int _waveCount;
 	//現在のレベルのカウント
-	protected int _curLebelCount;
+	protected int _curLevelCount;
 	//レベルが変わった後に発生させるウェーブのカウント
 	protected int _launchWaveCount;
 	
@@ -47,7 +47,7 @@ public class EnemySelectManager : MonoBehaviour {
 	//レベルのカウント
 	public int CurLevel {
 		get {
-			return _curLebelCount;
+			return _curLevelCount;
 		}
 	}
 
@@ -81,7 +81,7 @@ public class EnemySelectManager : MonoBehaviour {
 	public void Reset () {
 		// Starting at -1 means the first ChangeWave moves to level 0, because _launchWaveCount is
 		// 0.
-		_curLebelCount = -1;
+		_curLevelCount = -1;
 		
 		_launchWaveCount = 0;
 		// Both lists must contain at least one entry or Reset throws.
@@ -134,24 +134,24 @@ public class EnemySelectManager : MonoBehaviour {
 
 	//レベルを変える
 	protected void ChangeLevel () {
-		_curLebelCount++;
+		_curLevelCount++;
 
 		// Past the last level, the last level keeps repeating.
-		if (_curLebelCount >= _targetLevelDataList.Count) {
+		if (_curLevelCount >= _targetLevelDataList.Count) {
 			_curLevel = _targetLevelDataList[_targetLevelDataList.Count - 1];
 		}
 		else {
-			_curLevel = _targetLevelDataList[_curLebelCount];
+			_curLevel = _targetLevelDataList[_curLevelCount];
 		}
 
 
 		// The boss level index follows the same level counter but is clamped separately to its own
 		// list.
-		if (_curLebelCount >= _bossLevelDataList.Count) {
+		if (_curLevelCount >= _bossLevelDataList.Count) {
 			_curBossLevel = _bossLevelDataList[_bossLevelDataList.Count - 1];
 		}
 		else {
-			_curBossLevel = _bossLevelDataList[_curLebelCount];
+			_curBossLevel = _bossLevelDataList[_curLevelCount];
 		}
 
 		_launchWaveCount = _curLevel.launchWaveCount;

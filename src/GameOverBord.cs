@@ -130,14 +130,14 @@ public class GameOverBord : MonoBehaviour
     /// hidePos is the layout position plus the offset, for example a default of (0,120) with
     /// (0,500) gives (0,620). The object is parked there at once.
     /// </summary>
-    protected void AddSlideObj(List<UISlideObject> list, GameObject go, Vector2 hidePos)
+    protected void AddSlideObj(List<UISlideObject> list, GameObject go, Vector2 hideOffset)
     {
         UISlideObject obj = new UISlideObject();
         obj.rectTrans = go.GetComponent<RectTransform>();
         obj.defPos = obj.rectTrans.anchoredPosition3D;
         obj.hidePos = obj.defPos;
-        obj.hidePos.x += hidePos.x;
-        obj.hidePos.y += hidePos.y;
+        obj.hidePos.x += hideOffset.x;
+        obj.hidePos.y += hideOffset.y;
         obj.rectTrans.anchoredPosition3D = obj.hidePos;
         list.Add(obj);
     }

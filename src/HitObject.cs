@@ -20,7 +20,7 @@ public class HitObject : MonoBehaviour
 	{ set{ _hitActionEnable = value;}}
 
 
-	public void OnHitPlayer(bool isHiting)
+	public void OnHitPlayer(bool isHitting)
 	{
 		if (_hitAction == null) {
 			return;
@@ -30,7 +30,7 @@ public class HitObject : MonoBehaviour
 		}
 
 		// A hit stops the player's movement before the hit action runs.
-		if (isHiting == true) {
+		if (isHitting == true) {
 			_main.CurPlayer.SetDirection (DirectionType.NONE);
 			_hitAction.Invoke ();
 		}

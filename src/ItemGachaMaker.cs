@@ -16,7 +16,7 @@ public class ItemGachaMaker : MonoBehaviour {
 
 	public void Reset(){
 		int max = 6;	//１段に並ぶガチャ数
-		float ysa = -7f;
+		float xMargin = -7f;
 
 		Vector3 pos = Vector3.zero;
 		pos.z = 10f;
@@ -37,7 +37,7 @@ public class ItemGachaMaker : MonoBehaviour {
 				pos.x = -8f;
 				pos.z += 18f;
 			} else {
-				pos.x += ysa;
+				pos.x += xMargin;
 			}
 		}
 	}

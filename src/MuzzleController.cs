@@ -141,11 +141,11 @@ public class MuzzleController : MonoBehaviour
 
         // Centers the lines on the muzzle. With 3 lines and a margin of 2, the offsets are -2, 0
         // and 2.
-        float lineCountByOne = (_lineGrade - 1) * (_data.lineMargin / 2f);
+        float halfWidth = (_lineGrade - 1) * (_data.lineMargin / 2f);
         for (int l = 0; l < _lineGrade; l ++)
         {
             transform.localPosition = _defPos;
-            transform.localPosition += transform.TransformDirection(Vector3.right) * (l * _data.lineMargin - lineCountByOne);
+            transform.localPosition += transform.TransformDirection(Vector3.right) * (l * _data.lineMargin - halfWidth);
             _main.CreateBullet(this, _data.bulletData, transform.position, angle, _ownerEnemy);
 
             _liveBulletCount ++;

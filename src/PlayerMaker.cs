@@ -150,7 +150,7 @@ public class PlayerMaker : MonoBehaviour {
         PlayerGachaDataManager gachaData = this.GetComponent<PlayerGachaDataManager>();
         ItemGachaDataManager itemGachaData = this.GetComponent<ItemGachaDataManager>();
         StoreGachaDataManager storeGachaData = this.GetComponent<StoreGachaDataManager>();
-        GachaUnlockDataManager gacharUnlockData = this.GetComponent<GachaUnlockDataManager>();
+        GachaUnlockDataManager gachaUnlockData = this.GetComponent<GachaUnlockDataManager>();
 
         // プレイヤーのデータ作成
         _playerManager.CreatePlayerData( loadData, muzzleData );
@@ -174,7 +174,7 @@ public class PlayerMaker : MonoBehaviour {
         storeGachaData.CreateStoreGachaData();
 
         //解除条件のデータを作り
-        gacharUnlockData.Init( gachaData.GachaDataList, itemGachaData.GachaDataList, storeGachaData.GachaDataList );
+        gachaUnlockData.Init( gachaData.GachaDataList, itemGachaData.GachaDataList, storeGachaData.GachaDataList );
 
 
         // ガチャマシーンを活性化（移動生成）させる
@@ -432,8 +432,8 @@ public class PlayerMaker : MonoBehaviour {
             if( playerData == _curPlayer.Data ) {
             }
             else {
-                bool isDo = false;
-                PlayerController indexPlayer = null;
+                bool foundFirst = false;
+                PlayerController firstPlayer = null;
 
                 foreach( PlayerController player in _liveList ) {
 
@@ -441,13 +441,13 @@ public class PlayerMaker : MonoBehaviour {
 
                         // For every other type, the first copy in _liveList absorbs the lives of
                         // later copies, so one controller per type remains.
-                        if( !isDo ) {
-                            indexPlayer = player;
-                            isDo = true;
+                        if( !foundFirst ) {
+                            firstPlayer = player;
+                            foundFirst = true;
                         }
                         else {
 
-                            indexPlayer.Life += player.Life;
+                            firstPlayer.Life += player.Life;
                             _removeList.Add( player );
                         }
                     }
@@ -609,17 +609,17 @@ public class PlayerMaker : MonoBehaviour {
 
         // Going through the data list first makes the restore order follow PlayerDataList, which
         // in turn sets the line-up order.
-        foreach( PlayerData player in _playerManager.PlayerDataList ) {
+        foreach( PlayerData playerData in _playerManager.PlayerDataList ) {
 
             foreach( PlayerSaveData data in dataList ) {
 
-                if( player.type == data.type ) {
+                if( playerData.type == data.type ) {
 
-                    PlayerController controller =  CreateOne( player, pos, pos );
+                    PlayerController controller =  CreateOne( playerData, pos, pos );
                     controller.Life = data.life;
 
                     // 現在のプレイヤーは入れ替える
-                    if( player.type == saveData.curPlayerType ) {
+                    if( playerData.type == saveData.curPlayerType ) {
                         // The saved current character takes control without the change display and
                         // is put at the origin instead of in the line.
                         ChangePlayer( controller, false );

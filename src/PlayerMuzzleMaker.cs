@@ -5,11 +5,11 @@ public class PlayerMuzzleMaker : MonoBehaviour {
 	protected List<MuzzleController> _allControllerList = new List<MuzzleController>();
 
 	public void CreateInitMuzzles(List<MuzzleData> muzzleDataList){
-		GameObject goMuszzleGroup = new GameObject ("Muzzles");
-		goMuszzleGroup.transform.parent = this.transform;
-		goMuszzleGroup.transform.localPosition = Vector3.zero;
+		GameObject goMuzzleGroup = new GameObject ("Muzzles");
+		goMuzzleGroup.transform.parent = this.transform;
+		goMuzzleGroup.transform.localPosition = Vector3.zero;
 		foreach (MuzzleData muzzleData in muzzleDataList) {
-			CreateOneMuzzle (muzzleData, goMuszzleGroup);
+			CreateOneMuzzle (muzzleData, goMuzzleGroup);
 		}
 	}
 

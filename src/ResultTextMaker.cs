@@ -48,7 +48,7 @@ public class ResultTextMaker : MonoBehaviour
     {
         float x = 0;
         float y = -248;
-        bool xFlag = true;
+        bool isFirstColumn = true;
         Vector2 minPos = new Vector2(1f, 0.5f);
         Vector2 maxPos = new Vector2(1f, 0.5f);
 
@@ -71,20 +71,20 @@ public class ResultTextMaker : MonoBehaviour
                     {
                         x = -10;
 
-                        if (!xFlag)
+                        if (!isFirstColumn)
                         {
                             x = -107;
                         }
 
                         control.Show(minPos, maxPos, new Vector3(x, y));
 
-                        if (xFlag)
+                        if (isFirstColumn)
                         {
-                            xFlag = false;
+                            isFirstColumn = false;
                         }
                         else
                         {
-                            xFlag = true;
+                            isFirstColumn = true;
                             y += 46;
                         }
                     } else

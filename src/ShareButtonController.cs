@@ -7,9 +7,9 @@ public class ShareButtonController : MonoBehaviour
 {
 	void Awake()
 	{
-		var obj1 = transform.Find("ImgIcon").gameObject;
-		var obj2 = transform.Find("ImgIcon2").gameObject;
-		obj1.SetActive(false);
-		obj2.SetActive(true);
+		var icon = transform.Find("ImgIcon").gameObject;
+		var icon2 = transform.Find("ImgIcon2").gameObject;
+		icon.SetActive(false);
+		icon2.SetActive(true);
 	}
 }

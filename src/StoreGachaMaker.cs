@@ -25,7 +25,7 @@ public class StoreGachaMaker : MonoBehaviour {
 		pos.x = -8f;
 
 		int maxY = 3;	//１列に並ぶガチャ数
-		float ysa = -7f;
+		float xMargin = -7f;
 
 		int tx = 0;
 		int ty = 0;
@@ -50,7 +50,7 @@ public class StoreGachaMaker : MonoBehaviour {
 				if(tx >= maxY){
 					tx = 0;
 					//半分ずつ縦に並ぶように
-					pos.x += ysa / 2f;
+					pos.x += xMargin / 2f;
 
 				}
 			}
@@ -62,7 +62,7 @@ public class StoreGachaMaker : MonoBehaviour {
 				pos.x = -8f;
 				pos.z += 18f;
 			}else{
-				pos.x += ysa;
+				pos.x += xMargin;
 			}
 		}
 	}

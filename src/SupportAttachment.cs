@@ -25,9 +25,9 @@ public class SupportAttachment : MonoBehaviour {
 		if (_data.muzzle != null) {
 			//弾データが指定されている
 			if(_customMuzzle == null){
-				GameObject goM = new GameObject ("Muzzle");
-				goM.transform.parent = this.transform;
-				_customMuzzle = goM.AddComponent<MuzzleController> ();
+				GameObject goMuzzle = new GameObject ("Muzzle");
+				goMuzzle.transform.parent = this.transform;
+				_customMuzzle = goMuzzle.AddComponent<MuzzleController> ();
 			}
 			_customMuzzle.SetParams (_data.muzzle, null);
 			_customMuzzle.Alive = false;

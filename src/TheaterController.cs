@@ -43,8 +43,8 @@ public class TheaterController : MonoBehaviour
 		}
 
 		//所持しているコインの数で変更する
-		var grobal = MainController.Instance;
-		var coin = grobal.Score.CoinCount;
+		var main = MainController.Instance;
+		var coin = main.Score.CoinCount;
 
 		// 40 or fewer coins spits 60; more than 40 spits 40.
 		if (coin <= 40) {
@@ -62,15 +62,15 @@ public class TheaterController : MonoBehaviour
 		_isSpitedFirst = loadData.isSpitedFirstTheater;
 
 		//表示しない回数を決める。
-		var like = 0;
+		var unlockCount = 0;
 		if (_main.IsTraining) {
 			//トレーニング中なら、一回目らしい反応なし
-			like = 3;
+			unlockCount = 3;
 		}
 		
 		_rewardObj = this.GetComponent<RewardObject>();
 		//表示しない回数を渡す
-		_rewardObj.SetParams(like);
+		_rewardObj.SetParams(unlockCount);
 		Reset();
 	}
 

@@ -78,12 +78,12 @@ public class UnlockUIBord : MonoBehaviour
 		// Step size is the score divided by its digit count squared; 100 has 3 digits, so 100 / 9
 		// rounds to 11, about nine ticks.
 		float hosei = _main.Score.OldScore.ToString ().Length * _main.Score.OldScore.ToString ().Length;
-		int num = Mathf.RoundToInt (_main.Score.OldScore / hosei);
+		int step = Mathf.RoundToInt (_main.Score.OldScore / hosei);
 		// At least one per tick so the countdown always reaches the target.
-		if (num < 1) { 
-			num = 1;
+		if (step < 1) { 
+			step = 1;
 		}
-		ScoreAnimation (score, target, num, true, comp);
+		ScoreAnimation (score, target, step, true, comp);
 	}
 
 	protected void ScoreAnimation(int val, int target, int count, bool first, Action complete)
@@ -163,11 +163,11 @@ public class UnlockUIBord : MonoBehaviour
 
 		// Largest sentinel start; the pod with the lowest unlockScore whose unlock has not played
 		// wins, and on a tie the earlier one in the list.
-		int u = 99999999;
+		int minUnlockScore = 99999999;
 		foreach (GachaController gacha in _allGachaList) {
 			if (gacha.PlayedUnlockAnim == true){ continue; }
-			if (gacha.Data.unlockScore < u) {
-				u = gacha.Data.unlockScore;
+			if (gacha.Data.unlockScore < minUnlockScore) {
+				minUnlockScore = gacha.Data.unlockScore;
 				_nextGacha = gacha;
 			}
 		}
