@@ -39,7 +39,7 @@ public class PlayerGachaMaker : MonoBehaviour {
     public void Reset() {
         // Six machines to a row before wrapping to a new row; rows are 18 units apart in z and
         // machines 7 apart in x.
-        int xZero = 6;
+        int rowMax = 6;
         int zMax = 3;
         float xDefault = 8.0f;
         float xMargin = 7.0f;
@@ -73,7 +73,7 @@ public class PlayerGachaMaker : MonoBehaviour {
             gacha.StartDisplayModels();
 
             // 台数が多いときは、3台ごとに半間隔ずらす
-            if( gachaList.Count > xZero ) {
+            if( gachaList.Count > rowMax ) {
                 xCount++;
                 if( xCount >= zMax ) {
                     xCount = 0;
@@ -85,7 +85,7 @@ public class PlayerGachaMaker : MonoBehaviour {
             // 6台で折り返して、新しい列へ
             zCount++;
             // After the sixth machine the row resets to x = 8 and moves 18 units forward in z.
-            if( zCount >= xZero ) {
+            if( zCount >= rowMax ) {
                 zCount = 0;
                 xCount = 0;
 

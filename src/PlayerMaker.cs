@@ -496,7 +496,7 @@ public class PlayerMaker : MonoBehaviour {
 
                 ++zCount;
 
-                // “ Z方向へ折り返し
+                // Z方向へ折り返し
                 if( zCount >= zCountMax ) {
                     zCount = 0;
                     pos.x += xMargin;
@@ -504,7 +504,7 @@ public class PlayerMaker : MonoBehaviour {
 
                     ++xCount;
 
-                    // “ ” X方向に折り返し
+                    // X方向に折り返し
                     if( xCount >= xCountMax ) {
                         xCount = 0;
                         pos.x = xDefault;
